@@ -90,10 +90,7 @@ namespace UnityEngine {
 		public Component GetComponentInChildren (Type type) {
 			Component found = GetComponent (type);
 			foreach (Transform child in transform) {
-				if (found) {
-					return found;
-				}
-				found = child.GetComponentInChildren (type);
+				found = found ?? child.GetComponentInChildren (type);
 			}
 			return found;
 		}
