@@ -53,11 +53,11 @@ public class EnemyControlSM : MonoBehaviour {
 				
 				// chaser is patrolling the safe region
 			} else if (state == State.patrolNav) {
-				// A new waypoint is chosen only when there is none or it was reached, so each
-				// patrol leg is walked to the end.
-				if (navigator.goal == null || navigator.goalReached) {
+				// A new waypoint is chosen only while the player is safe and when there is none or
+				// it was reached, so each patrol leg is walked to the end.
+				if (playerControl.isSafe && (navigator.goal == null || navigator.goalReached)) {
 				// Needs the player's safeRegion set and nearbyWaypoints non-empty.
-				int r = (int) (Random.value * playerControl.safeRegion.nearbyWaypoints.Length);
+				int r = Random.Range(0, playerControl.safeRegion.nearbyWaypoints.Length);
 				// target a random waypoint in the safe region
 				GameObject goal = playerControl.safeRegion.nearbyWaypoints[r];
 				navigator.SetGoal(goal);

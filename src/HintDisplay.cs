@@ -66,9 +66,8 @@ public class HintDisplay : MonoBehaviour {
 	
 	void OnGUI() {
 		if (showHints && currentHint != null) {
-			// The banner is 512 wide but offset 512 left of center, so on a 1920 wide screen it
-			// spans 448 to 960.
-			float titleX = Screen.width / 2 - 512;
+			// The banner is 512 wide and centered, so on a 1920 wide screen it spans 704 to 1216.
+			float titleX = Screen.width / 2 - 256;
 			float titleY = 20;
 
 			GUI.depth = 0;

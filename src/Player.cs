@@ -31,9 +31,9 @@ public class Player : MonoBehaviour {
 	[System.NonSerialized]
 	public bool swimming;
 	/// <summary>
-	/// Added to y velocity while stroking and y is below 6: a y of 0 becomes -30.
+	/// Added to y velocity while stroking and y is below 6: a y of 0 becomes 30.
 	/// </summary>
-	public float strokeAccel = -30f;
+	public float strokeAccel = 30f;
 	private bool stroking;
 	/// <summary>
 	/// current starts at 0; 0 + 0.4 exceeds -12 and is clamped, so x velocity is -12 from the first

@@ -152,6 +152,15 @@ public class GameTests {
 		Assert.Equal ("Waypoint", chaser.target.tag);
 		Until (() => enemy1.state == EnemyControlSM.State.chase, 30f);
 		Assert.InRange (Vector3.Distance (Where ("Enemy1"), Where ("Player")), 14.5f, 15f);
+
+		// Leaving the tree on the frame an enemy reaches its patrol goal.
+		Put ("Player", 43f, 26f);
+		WaypointNavigator navigator = Get<WaypointNavigator> ("Enemy1");
+		Until (() => enemy1.state == EnemyControlSM.State.patrolNav && navigator.nextStep == navigator.goal, 30f);
+		Put ("Enemy1", navigator.goal.transform.position.x, navigator.goal.transform.position.z);
+		Put ("Player", 0f, 40f);
+		PlayerLoop.Frame ();
+		Assert.Equal (EnemyControlSM.State.chaseNav, enemy1.state);
 	}
 
 	static GameObject Point (string name, float x, string tag) {
@@ -215,6 +224,7 @@ public class GameTests {
 		PlayerLoop.Click ();
 		PlayerLoop.Frame ();
 		Assert.True (motor.inputJump);
+		Until (() => Where ("Player").y > 0f, 0.1f);
 		Until (() => !player.swimming, 5f);
 		Assert.Equal (6f, motor.movement.maxForwardSpeed);
 		Assert.Equal (10f, motor.movement.gravity);
