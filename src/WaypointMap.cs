@@ -80,7 +80,7 @@ public class WaypointMap : MonoBehaviour {
 		}
 
 		for(int i = 0; i < waypoints.Length; i++) {
-			DjikstrasPath(waypoints, i);
+			DijkstrasPath(waypoints, i);
 		}
 
 		// Dumps the whole grid to the log, one row per waypoint by name, for inspection.
@@ -99,7 +99,7 @@ public class WaypointMap : MonoBehaviour {
 	/// Fills the grid row for source by running Dijkstra over straight-line link lengths; links are
 	/// directed, so a one-way link gives one-way routes.
 	/// </summary>
-	private void DjikstrasPath(GameObject[] waypoints, int source) {
+	private void DijkstrasPath(GameObject[] waypoints, int source) {
 		float[] distance = new float[waypoints.Length];
 		for(int i = 0; i < distance.Length; i++) {
 			distance[i] = float.MaxValue;
